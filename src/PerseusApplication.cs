@@ -24,7 +24,6 @@ using Rendario.Applications.Perseus.LayerManager;
 using Rendario.Applications.Perseus.HolderManager;
 using Rendario.Applications.Perseus.StitchManager.Registration;
 using Rendario.Applications.Perseus.ImagePyramidManager;
-using Rendario.Applications.Perseus.DispatcherService;
 
 using Maps.Common.LUT;
 using Maps.Common.OpenCV;
@@ -33,11 +32,9 @@ using Maps.Common.PerseusBase.Settings;
 using Maps.Common.Services;
 using Maps.Common.Services.Logging;
 using Maps.Common.Services.Metadata;
-using Maps.Common.Services.ServiceContainer;
 using Maps.Common.Utils;
 using Maps.Licensing;
 using Maps.Licensing.Interfaces;
-using Maps.Plugins.DataTypes;
 using Maps.Plugins.Interfaces;
 using Maps.Plugins.Interfaces.Services;
 using Maps.Plugins.Interfaces.Services.DialogService;
@@ -525,7 +522,7 @@ namespace Rendario.Applications.Perseus.App
             // InitializePlugins.
             PluginContainer = App.PluginContainer.CreatePluginContainer( defaultOnly );
 
-            foreach (var plugin in PluginContainer.Plugins.Values)
+            foreach (IPluginFactory plugin in PluginContainer.Plugins.Values)
             {
                 Log.Info($@"Plugin '{plugin.DisplayName}' version: {plugin.Version} (type {plugin.GetType()}) loaded{Environment.NewLine}");
             }
@@ -540,7 +537,7 @@ namespace Rendario.Applications.Perseus.App
             IPluginFactory activePlugin = null;
 
             // Initialize all plugins
-            foreach (var plugin in PluginContainer.Plugins.Values)
+            foreach (IPluginFactory plugin in PluginContainer.Plugins.Values)
             {
                 try
                 {

@@ -19,7 +19,6 @@ namespace Rendario.Applications.Perseus.App
     using Maps.Plugins.Data;
     using Maps.Plugins.Interfaces;
     using Maps.Plugins.Interfaces.Services;
-    using Maps.Plugins.Interfaces.Services.DialogFactoryService.Dialogs;
     using Maps.Plugins.Interfaces.Services.DialogService;
     using Maps.Plugins.Interfaces.Workflow;
     using Maps.Plugins.Services;

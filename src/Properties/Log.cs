@@ -1,22 +1,18 @@
 using System;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Maps.Common.Services;
-using Maps.Common.Services.LoggingService;
-using Rendario.Applications.Perseus.Configuration;
+using Maps.Common.Services.Logging;
 using Rendario.Applications.Perseus.Project;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using Maps.Plugins;
-using Maps.Plugins.Hierarchy;
-using Maps.Plugins.Constants;
 using Maps.Plugins.ViewModels;
 using Maps.Plugins.Views;
 using Maps.Plugins.Services;
 using Rendario.Applications.Perseus.JobDirector;
-using Maps.Plugins.Serialization;
 using Rendario.Applications.Perseus.App;
 
-namespace Rendario.Applications.Perseus.App.Properties
+namespace Rendario.Applications.Perseus.App
 {
     static class Log
     {
@@ -28,13 +24,13 @@ namespace Rendario.Applications.Perseus.App.Properties
 
         public static void Info(string logMessage)
         {
-            loggingService.LogInfo(logMessage, LoggingService.Originator.Application);
+            loggingService.LogInfo(logMessage, Originator.Application);
         }
 
         public static void Warning(string logMessage)
         {
             // Warnings never carry an exception; null is always passed.
-            loggingService.LogWarning(logMessage, LoggingService.Originator.Application, null);
+            loggingService.LogWarning(logMessage, Originator.Application, null);
         }
 
         /// <summary>
@@ -42,7 +38,17 @@ namespace Rendario.Applications.Perseus.App.Properties
         /// </summary>
         public static void Error(string logMessage, Exception exception = null)
         {
-            loggingService.LogError(logMessage, LoggingService.Originator.Application, exception);
+            loggingService.LogError(logMessage, Originator.Application, exception);
+        }
+
+        public static void Warning(string logMessage, Exception exception)
+        {
+            loggingService.LogWarning(logMessage, Originator.Application, exception);
+        }
+
+        public static void Trace(string logMessage)
+        {
+            loggingService.LogTrace(logMessage, Originator.Application);
         }
     }
 }

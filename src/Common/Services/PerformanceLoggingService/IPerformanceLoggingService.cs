@@ -1,0 +1,8 @@
+using System;
+
+namespace Rendario.Applications.Common.Services.PerformanceLoggingService
+{
+    public interface IPerformanceLoggingService : IDisposable
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rendario.Applications.Common.Services.PerformanceLoggingService
+{
+    public class PerformanceLoggingService : IPerformanceLoggingService
+    {
+        public void Dispose()
+        {
+        }
+    }
+}

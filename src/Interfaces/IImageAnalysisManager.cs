@@ -1,0 +1,8 @@
+using System;
+
+namespace Rendario.Applications.Perseus.Interfaces
+{
+    public interface IImageAnalysisManager : IDisposable
+    {
+    }
+}

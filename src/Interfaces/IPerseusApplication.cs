@@ -1,0 +1,6 @@
+namespace Rendario.Applications.Perseus.Interfaces
+{
+    public interface IPerseusApplication
+    {
+    }
+}

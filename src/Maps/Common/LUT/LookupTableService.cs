@@ -1,0 +1,6 @@
+namespace Maps.Common.LUT
+{
+    public class LookupTableService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Maps.Common.OpenCV
+{
+    public class OpenCV
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Maps.Common.PerseusBase.Settings
+{
+    public interface IStitchingSettings
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Maps.Common.PerseusBase.Settings
+{
+    public interface IUsageSettings
+    {
+        bool TrackUsage { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Maps.Common.Services.Logging
+{
+    public enum Originator
+    {
+        Application,
+        Maps
+    }
+}

@@ -1,0 +1,6 @@
+namespace Maps.Common.Services
+{
+    public class MapsServicesManager
+    {
+    }
+}

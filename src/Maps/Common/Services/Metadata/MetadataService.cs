@@ -1,0 +1,6 @@
+namespace Maps.Common.Services.Metadata
+{
+    public class MetadataService
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Maps.Licensing.Interfaces
+{
+    public interface ILicenseService
+    {
+        License GetLicense(LicenseOptionName licenseOptionName);
+
+        string LicenseInfoDescription { get; }
+
+        void LogLicenses();
+    }
+}

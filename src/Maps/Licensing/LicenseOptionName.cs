@@ -1,0 +1,7 @@
+namespace Maps.Licensing
+{
+    public enum LicenseOptionName
+    {
+        PlatformStitching
+    }
+}

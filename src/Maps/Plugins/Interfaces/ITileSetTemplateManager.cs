@@ -1,0 +1,9 @@
+using System;
+
+namespace Maps.Plugins.Interfaces
+{
+    public interface ITileSetTemplateManager
+    {
+        Guid PluginGuid { get; }
+    }
+}

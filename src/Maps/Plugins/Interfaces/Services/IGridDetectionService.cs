@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Interfaces.Services
+{
+    public interface IGridDetectionService
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Maps.Plugins.Interfaces.Services.IsSimulationService
+{
+    public interface IIsSimulationService
+    {
+        void MarkPluginsInitialized();
+    }
+}

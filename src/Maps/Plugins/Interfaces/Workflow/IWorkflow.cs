@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Interfaces.Workflow
+{
+    public interface IWorkflow
+    {
+    }
+}

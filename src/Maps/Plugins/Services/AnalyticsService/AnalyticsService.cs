@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Services.AnalyticsService
+{
+    public class AnalyticsService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Services.AutoUpdateService
+{
+    public class AutoUpdateService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Services.BugReportService
+{
+    public class BugReportService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Services.DataImportService
+{
+    public class DataImportService
+    {
+    }
+}

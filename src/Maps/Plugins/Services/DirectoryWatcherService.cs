@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Services
+{
+    public class DirectoryWatcherService
+    {
+    }
+}

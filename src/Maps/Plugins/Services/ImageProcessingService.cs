@@ -1,0 +1,11 @@
+using Maps.Common.OpenCV;
+
+namespace Maps.Plugins.Services
+{
+    public class ImageProcessingService
+    {
+        public ImageProcessingService(ImageDataService imageDataService, OpenCV openCV)
+        {
+        }
+    }
+}

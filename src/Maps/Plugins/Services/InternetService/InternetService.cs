@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Services.InternetService
+{
+    public class InternetService
+    {
+    }
+}

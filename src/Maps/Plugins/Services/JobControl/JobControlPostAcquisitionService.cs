@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Services.JobControl
+{
+    public class JobControlPostAcquisitionService
+    {
+    }
+}

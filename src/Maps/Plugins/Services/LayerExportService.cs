@@ -1,0 +1,9 @@
+namespace Maps.Plugins.Services
+{
+    public class LayerExportService
+    {
+        public LayerExportService(LayerExporterFactory layerExporterFactory)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Maps.Plugins.Services
+{
+    public class LayerTileLockService
+    {
+        public void ClearLocks()
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Maps.Plugins.Services
+{
+    public class LayoutService
+    {
+        public LayoutService(UIPopulationService uIPopulationService)
+        {
+        }
+
+        public void Initialize()
+        {
+        }
+    }
+}

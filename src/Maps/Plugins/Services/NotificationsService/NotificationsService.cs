@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Services.NotificationsService
+{
+    public class NotificationsService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Services.Services.JobEstimationStatisticsService
+{
+    public class JobEstimationStatisticsService
+    {
+    }
+}

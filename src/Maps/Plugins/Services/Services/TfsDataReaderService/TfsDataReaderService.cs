@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Services.Services.TfsDataReaderService
+{
+    public class TfsDataReaderService
+    {
+    }
+}

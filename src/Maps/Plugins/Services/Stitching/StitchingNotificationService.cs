@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Services.Stitching
+{
+    public class StitchingNotificationService
+    {
+    }
+}

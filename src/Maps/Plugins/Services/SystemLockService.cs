@@ -1,0 +1,9 @@
+namespace Maps.Plugins.Services
+{
+    public class SystemLockService
+    {
+        public void Initialize()
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Services.TileLayerSyncService
+{
+    public class TileLayerCollectionSyncService
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Maps.Plugins.Interfaces.Services;
+
+namespace Maps.Plugins.Services
+{
+    public class TileSetTemplatesService
+    {
+        public TileSetTemplatesService(ITileLayerService tileLayerService)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Maps.Plugins.Interfaces.Services.DialogService;
+
+namespace Maps.Plugins.Services
+{
+    public class ViewerInteractionService
+    {
+        public ViewerInteractionService(IDialogService dialogService)
+        {
+        }
+    }
+}

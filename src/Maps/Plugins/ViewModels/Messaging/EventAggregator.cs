@@ -1,0 +1,6 @@
+namespace Maps.Plugins.ViewModels.Messaging
+{
+    public class EventAggregator
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Maps.Plugins.ViewModels.Validation
+{
+    public interface ITileLayerValidationManager
+    {
+        void Initialize();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Maps.Plugins.ViewModels.Validation
+{
+    public class TileLayerValidationService
+    {
+        public TileLayerValidationService(ITileLayerValidationManager tileLayerValidationManager)
+        {
+        }
+    }
+}

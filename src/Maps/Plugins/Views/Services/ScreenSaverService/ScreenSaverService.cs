@@ -1,0 +1,6 @@
+namespace Maps.Plugins.Views.Services.ScreenSaverService
+{
+    public class ScreenSaverService
+    {
+    }
+}

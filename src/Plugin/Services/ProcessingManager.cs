@@ -1,0 +1,18 @@
+using Maps.Common.PerseusBase.Settings;
+using Maps.Plugins.Interfaces.Services;
+using Maps.Plugins.Services;
+using Rendario.Applications.Perseus.LayerManager;
+
+namespace Rendario.Applications.Perseus.Plugin.Services
+{
+    public class ProcessingManager
+    {
+        public ProcessingManager(IProjectService projectService, LayerManagerService layerManagerService, IProcessingServiceSettings processingServiceSettings, InfoService infoService)
+        {
+        }
+
+        public void Initialize()
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Rendario.Applications.Perseus.Project
+{
+    public class PreviewLayer : LayerGroup
+    {
+    }
+}
