@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Linq;
 using Maps.Common.PerseusBase;
 using Maps.Common.PerseusBase.Settings;
-using Maps.Common.Services;
 using Maps.Plugins.Interfaces.Services;
 using Rendario.Applications.Perseus.App;
 using Rendario.Applications.Perseus.ImagePyramidManager;
@@ -56,7 +55,7 @@ namespace Maps.Tests
         [Fact]
         public void OpenAProject_MakesThePreviewLayersOfThePreviewLayerGroupVisible()
         {
-            var projectService = MapsServices.GetService<IProjectService>();
+            var projectService = TestServices.Get<IProjectService>();
             PerseusProject project;
             using (NewApplication())
             {
@@ -85,7 +84,7 @@ namespace Maps.Tests
         [Fact]
         public void AChangeToTheProjectHistoryOrATemplateList_SavesTheSettings()
         {
-            var configuration = MapsServices.GetService<IConfigurationService>();
+            var configuration = TestServices.Get<IConfigurationService>();
             string settingsFile = Path.Combine(configuration.CurrentVersionAppDataFullPath, "UserSettings.xml");
             using (NewApplication())
             {

@@ -38,6 +38,12 @@ namespace Maps.Tests
 
         public static string Log => ReadShared(Path.Combine(AppData, "Logs", "Maps.log"));
 
+        /// <summary>A registered service; the first call registers them.</summary>
+        public static T Get<T>() where T : class
+        {
+            return MapsServices.GetService<T>();
+        }
+
         public static string NewFolder()
         {
             return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "maps-tests", Guid.NewGuid().ToString("N"))).FullName;
