@@ -7,9 +7,6 @@ namespace Rendario.Applications.Perseus.App
     {
         public RestartRequestEventArgs(List<string> additionalArguments)
         {
-            AdditionalArguments = additionalArguments;
         }
-
-        public List<string> AdditionalArguments { get; }
     }
 }

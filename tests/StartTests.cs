@@ -1,4 +1,8 @@
 using System.IO;
+using Maps.Plugins.Interfaces;
+using Rendario.Applications.Perseus.ImagePyramidManager;
+using Rendario.Applications.Perseus.JobDirector;
+using Rendario.Applications.Perseus.JobDirector.Services;
 using Xunit;
 
 namespace Maps.Tests
@@ -50,6 +54,21 @@ namespace Maps.Tests
             Assert.Contains("Cannot initialize plugins.", log);
             Assert.Contains("Plugin " + ProgramRun.OfflinePluginGuid + " not found.", log);
             Assert.DoesNotContain("Application ready", log);
+        }
+
+        [Fact]
+        public void AddJobEngineService_HandsEveryEngineToBothDirectors()
+        {
+            var acquisition = new AcquisitionJobDirector(null);
+            var processing = new ProcessingJobDirector(null);
+            var engines = new IJobEngine[] { new DeepFocusJobEngine(), new MipJobEngine(), new DeepFocusJobEngine() };
+            var service = new AddJobEngineService(acquisition, processing);
+
+            service.AddJobEngine(engines[0]);
+            service.AddJobEngines(new[] { engines[1], engines[2] });
+
+            Assert.Equal(engines, acquisition.JobEngines);
+            Assert.Equal(engines, processing.JobEngines);
         }
     }
 }

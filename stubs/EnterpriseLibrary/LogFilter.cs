@@ -8,10 +8,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Logging.Filters
     {
         protected LogFilter(string name)
         {
-            Name = name;
         }
-
-        public string Name { get; }
 
         public abstract bool Filter(LogEntry log);
     }
