@@ -1,3 +1,4 @@
+// Stand-in for a part of the user interface (screens, viewer, menus, messages); its work is not part of this build (see the top README.md).
 using Maps.Plugins.Interfaces.Services.DialogService;
 
 namespace Maps.Plugins.Services
