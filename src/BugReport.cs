@@ -45,21 +45,29 @@ namespace Rendario.Applications.Perseus.App
 
                 string currentBugReportsFullDir = Path.Combine(bugReportsFullDir, currentBugReportName);
 
-                if (Directory.Exists(currentBugReportsFullDir))
+                if (Directory.Exists(currentBugReportsFullDir) || File.Exists(currentBugReportsFullDir + ".zip"))
                 {
                     int count = 0;
                     string otherBugReportName = string.Format("{0} ({1})", currentBugReportName, count);
 
-                    while (Directory.Exists(Path.Combine(bugReportsFullDir, otherBugReportName)))
+                    while (Directory.Exists(Path.Combine(bugReportsFullDir, otherBugReportName)) || File.Exists(Path.Combine(bugReportsFullDir, otherBugReportName + ".zip")))
                     {
                         count++;
                         otherBugReportName = string.Format("{0} ({1})", currentBugReportName, count);
                     }
 
-                    // An existing folder with the same second-resolution name is renamed to the
-                    // first free "Name (n)" slot, counting from 0, so the new report starts empty.
-                    // For example "Maps_20240101-101500 (0)", then "(1)".
-                    Directory.Move(currentBugReportsFullDir, Path.Combine(bugReportsFullDir, otherBugReportName));
+                    // An existing folder or zip with the same second-resolution name is renamed to
+                    // the first free "Name (n)" slot, counting from 0, so the new report starts
+                    // empty and does not overwrite it. For example "Maps_20240101-101500 (0)", then "(1)".
+                    if (Directory.Exists(currentBugReportsFullDir))
+                    {
+                        Directory.Move(currentBugReportsFullDir, Path.Combine(bugReportsFullDir, otherBugReportName));
+                    }
+
+                    if (File.Exists(currentBugReportsFullDir + ".zip"))
+                    {
+                        File.Move(currentBugReportsFullDir + ".zip", Path.Combine(bugReportsFullDir, otherBugReportName + ".zip"));
+                    }
                 }
 
                 Directory.CreateDirectory(currentBugReportsFullDir);
@@ -150,8 +158,8 @@ namespace Rendario.Applications.Perseus.App
 
         /// <summary>
         /// Copies screenshots, logs, project files, the event log and the compatibility file into
-        /// the report folder and lists them. The first failing copy stops the remaining steps, but
-        /// the list collected so far is still written in finally.
+        /// the report folder and lists them. The first failing copy other than the event log's stops
+        /// the remaining steps, but the list collected so far is still written in finally.
         /// </summary>
         private void ManageAdditionalFiles(string currentBugReportsFullDir)
         {
@@ -201,9 +209,17 @@ namespace Rendario.Applications.Perseus.App
 
                 string applicationLogFileName = Path.Combine(@"C:\Windows\System32\winevt\Logs", applicationLogFile);
 
-                // Copying the system event log may need elevated rights; a failure here skips the
-                // install logs and the compatibility file.
-                File.Copy(applicationLogFileName, Path.Combine(currentBugReportsFullDir, applicationLogFile));
+                // Copying the system event log may need elevated rights, and fails while the event
+                // log service holds it open; the failure is listed and the install logs and the
+                // compatibility file are still collected.
+                try
+                {
+                    File.Copy(applicationLogFileName, Path.Combine(currentBugReportsFullDir, applicationLogFile));
+                }
+                catch (Exception e)
+                {
+                    stringBuilder.AppendLine(string.Format("{0:yyyyMMddHHmmss} {1}", DateTime.Now, e.Message));
+                }
                 
                 //Catching Maps Install Log
                 DirectoryInfo globalMapsLogFolder = new DirectoryInfo(InstallLogFolder);
@@ -220,11 +236,9 @@ namespace Rendario.Applications.Perseus.App
                     stringBuilder.AppendLine(string.Format("\tLicensing-Log file: {0}", logFile.Name));
                 }
 
-                string compatibilityFileName = Path.Combine(currentBugReportsFullDir, CompatibiltyFileName);
+                string compatibilityFileName = Path.Combine(InstallLogFolder, CompatibiltyFileName);
 
-                // Checks the destination folder, not InstallLogFolder, so on a fresh folder the
-                // copy is always attempted and a missing source throws into the catch.
-                if (!File.Exists(compatibilityFileName))
+                if (File.Exists(compatibilityFileName))
                 {
                     File.Copy(Path.Combine(InstallLogFolder, CompatibiltyFileName), Path.Combine(currentBugReportsFullDir, CompatibiltyFileName));
 
@@ -232,7 +246,7 @@ namespace Rendario.Applications.Perseus.App
                 }
                 else
                 {
-                    stringBuilder.AppendLine(string.Format("\ttCompatibility file: File not found"));
+                    stringBuilder.AppendLine(string.Format("\tCompatibility file: File not found"));
                 }
 
             }

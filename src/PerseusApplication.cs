@@ -703,11 +703,14 @@ namespace Rendario.Applications.Perseus.App
         public static string GetOSFriendlyName()
         {
             string osName = string.Empty;
-            var searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem");
-            foreach (var os in searcher.Get())
+            using (var searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem"))
+            using (var results = searcher.Get())
             {
-                osName = ((ManagementObject)os)["Caption"].ToString();
-                break;
+                foreach (var os in results)
+                {
+                    osName = ((ManagementObject)os)["Caption"].ToString();
+                    break;
+                }
             }
             return osName;
         }

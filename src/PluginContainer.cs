@@ -216,7 +216,7 @@ namespace Rendario.Applications.Perseus.App
                 dialogService?.ShowUnexpectedError("Following plugins depend on missing or not loaded plugins:\r\n\r\n" + sb + "\r\n The plugins will not be available.");
             }
 
-            // Must run after the dependency loop: the sort looks up every dependency in the
+            // Must run after the dependency loop: the sort looks up every plugin dependency in the
             // accepted list with Single, which throws if one is absent.
             OrderPluginsByInitializationDependency();
         }
@@ -231,11 +231,12 @@ namespace Rendario.Applications.Perseus.App
                 if (plugin is IPluginDependencies)
                 {
                     // Initialization dependencies are not checked by the loading loop, so one
-                    // pointing at a plugin that is not loaded makes Single throw here.
-                    var initializationDependencies = ((IPluginDependencies)plugin).InitializationDependencies.Select(guid => pluginList.Single(i => i.PluginGuid == guid));
+                    // pointing at a plugin that is not loaded is left out of the sort.
+                    var initializationDependencies = ((IPluginDependencies)plugin).InitializationDependencies.SelectMany(guid => pluginList.Where(i => i.PluginGuid == guid));
                     // Both plugin and initialization dependencies become sort edges, so
-                    // dependencies come before the plugins that need them.
-                    return ((IPluginDependencies)plugin).PluginDependencies.Select(guid => pluginList.Single(i => i.PluginGuid == guid)).Concat(initializationDependencies);
+                    // dependencies come before the plugins that need them. A null dependency list,
+                    // accepted by the loading loop, has no edges.
+                    return (((IPluginDependencies)plugin).PluginDependencies ?? Enumerable.Empty<Guid>()).Select(guid => pluginList.Single(i => i.PluginGuid == guid)).Concat(initializationDependencies);
                 }
 
                 return Enumerable.Empty<IPluginFactory>();

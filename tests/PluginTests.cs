@@ -66,13 +66,13 @@ namespace Maps.Tests
         }
 
         [Fact]
-        public void Plugins_AreAcceptedOnceTheirDependenciesAre_AndInitializedAfterThem()
+        public void Plugins_AreAcceptedOnceTheirDependenciesAre_AndInitializedAfterThem_SkippingAbsentOrNullOnes()
         {
             TestServices.WritePluginXml(XmlFolder, "a.xml", ProgramFolder, "Maps.Tests.dll", "1.0");
 
             var container = PluginContainer.CreatePluginContainer(false);
 
-            Assert.Equal(new[] { Offline, TestPlugin.C, TestPlugin.B, TestPlugin.A }, container.Plugins.Keys.Cast<Guid>());
+            Assert.Equal(new[] { Offline, TestPlugin.C, TestPlugin.E, TestPlugin.B, TestPlugin.A }, container.Plugins.Keys.Cast<Guid>());
             Assert.Contains("PluginD (missing  " + Guid.Empty + ")", Assert.Single(TestServices.Dialogs.Messages));
         }
 

@@ -11,7 +11,8 @@ namespace Maps.Tests
     /// <summary>
     /// Plug-ins that this test assembly exports, loaded where a plug-in XML file names it: A needs
     /// B, B needs C, C is initialized after the offline plug-in and serves its own tile layers, and
-    /// D needs a plug-in that is not there.
+    /// D needs a plug-in that is not there, and E gives no dependency list and is initialized
+    /// after D.
     /// </summary>
     public abstract class TestPlugin : IPluginFactory, IServiceLocator, IPluginDependencies, ITileLayerManager
     {
@@ -19,6 +20,7 @@ namespace Maps.Tests
         public static readonly Guid B = new Guid("00000000-0000-0000-0000-00000000000b");
         public static readonly Guid C = new Guid("00000000-0000-0000-0000-00000000000c");
         public static readonly Guid D = new Guid("00000000-0000-0000-0000-00000000000d");
+        public static readonly Guid E = new Guid("00000000-0000-0000-0000-00000000000e");
 
         public abstract Guid PluginGuid { get; }
 
@@ -79,5 +81,15 @@ namespace Maps.Tests
         public override Guid PluginGuid => D;
 
         public override IList<Guid> PluginDependencies => new[] { Guid.Empty };
+    }
+
+    [Export(typeof(IPluginFactory))]
+    public class PluginE : TestPlugin
+    {
+        public override Guid PluginGuid => E;
+
+        public override IList<Guid> PluginDependencies => null;
+
+        public override IEnumerable<Guid> InitializationDependencies => new[] { D };
     }
 }
