@@ -106,7 +106,7 @@ namespace Rendario.Applications.Perseus.App
         private ITileLayerService tileLayerService => MapsServices.GetService<ITileLayerService>();
         private IConfigurationService configurationService => MapsServices.GetService<IConfigurationService>();
         private IProjectService projectService => MapsServices.GetService<IProjectService>();
-        private Maps.Plugins.Interfaces.Services.IProjectAutoSaveService projectAutoSaveService => MapsServices.GetService<Maps.Plugins.Interfaces.Services.IProjectAutoSaveService>();
+        private IProjectAutoSaveService projectAutoSaveService => MapsServices.GetService<IProjectAutoSaveService>();
         private Maps.UsageTracking.IRevulyticsService revulyticsService => MapsServices.GetService<Maps.UsageTracking.IRevulyticsService>();
 
         readonly List<string> keyLogStrings = new List<string>();
@@ -365,7 +365,7 @@ namespace Rendario.Applications.Perseus.App
             // again.
             ServiceContainer.AddService(new LicenseService(LoggingService.Instance, revulyticsService, configurationService.CurrentVersionAppDataFullPath, startOfflineViewer));
             ServiceContainer.AddService(licenseService);
-            ServiceContainer.AddService(new Maps.Plugins.Services.DispatcherService());
+            ServiceContainer.AddService(new DispatcherService());
             ServiceContainer.AddService(new MapsServicesManager());
             ServiceContainer.AddService(configurationProvider);
             // Registers this application itself as a service.
@@ -383,13 +383,13 @@ namespace Rendario.Applications.Perseus.App
         void CreateServices()
         {
             // Create all application services
-            var plugInHandler = new SelectionServiceHandler();
+            var selectionServiceHandler = new SelectionServiceHandler();
             // All services are constructed first, then registered, then initialized, so each
             // Initialize call can resolve any other service in the container.
             var selectionService = new SelectionService();
-            var uIPopulationService = new UIPopulationService();
+            var uiPopulationService = new UIPopulationService();
             var menuPopulationService = new MenuPopulationService();
-            var layoutService = new LayoutService(uIPopulationService);
+            var layoutService = new LayoutService(uiPopulationService);
             var applicationService = new ApplicationService(this);
             var imageDataService = new ImageDataService(this.ImagePyramidManager);
             var systemLockService = new SystemLockService();
@@ -440,10 +440,10 @@ namespace Rendario.Applications.Perseus.App
             ServiceContainer.AddService(layerTileLockService);
             ServiceContainer.AddService(layerManagerService);
 
-            ServiceContainer.AddService(plugInHandler);
+            ServiceContainer.AddService(selectionServiceHandler);
             ServiceContainer.AddService(new FocusStackProcessingService());
             ServiceContainer.AddService(selectionService);
-            ServiceContainer.AddService(uIPopulationService);
+            ServiceContainer.AddService(uiPopulationService);
             ServiceContainer.AddService(menuPopulationService);
             ServiceContainer.AddService(new JobControlPostAcquisitionService());
             ServiceContainer.AddService(new JobControlTimeEstimationService());
@@ -501,9 +501,9 @@ namespace Rendario.Applications.Perseus.App
             // Runs after all registrations above, so these services can look up their dependencies
             // during initialization.
             applicationService.Initialize();
-            plugInHandler.Initialize(ProjectWatcher);
+            selectionServiceHandler.Initialize(ProjectWatcher);
             selectionService.Initialize();
-            uIPopulationService.Initialize();
+            uiPopulationService.Initialize();
             menuPopulationService.Initialize();
             layoutService.Initialize();
             imageDataService.Initialize();
@@ -534,8 +534,6 @@ namespace Rendario.Applications.Perseus.App
         /// </summary>
         public void InitializePlugins()
         {
-            IPluginFactory activePlugin = null;
-
             // Initialize all plugins
             foreach (IPluginFactory plugin in PluginContainer.Plugins.Values)
             {
@@ -580,7 +578,7 @@ namespace Rendario.Applications.Perseus.App
 
             // Relies on an active manager having been found, which requires the offline plugin to
             // be loaded when no other manager is.
-            activePlugin = PluginContainer.GetPlugin(ActiveMicroscopeManager.PluginGuid);
+            IPluginFactory activePlugin = PluginContainer.GetPlugin(ActiveMicroscopeManager.PluginGuid);
             Log.Info($@"Plugin '{activePlugin.DisplayName}' version: {activePlugin.Version} (type {activePlugin.GetType()}) is active{Environment.NewLine}");
 
             foreach (var microscopeManager in PluginContainer.GetServices<IMicroscopeManager>())
@@ -605,7 +603,7 @@ namespace Rendario.Applications.Perseus.App
             // Each lookup starts as null so that one that fails or finds nothing is simply not
             // made current.
             ITileLayerManager tileLayerManager = null;
-            ITileSetTemplateManager activeSets = null;
+            ITileSetTemplateManager tileSetTemplateManager = null;
             IHolderAcquisition holderAcquisition = null;
             IHolderProvider holderProvider = null;
 
@@ -632,7 +630,7 @@ namespace Rendario.Applications.Perseus.App
 
                 try
                 {
-                    activeSets = PluginContainer.GetServices<ITileSetTemplateManager>()
+                    tileSetTemplateManager = PluginContainer.GetServices<ITileSetTemplateManager>()
                         .FirstOrDefault(manager => manager.PluginGuid == microscopeManager.PluginGuid);
                 }
                 catch (Exception ex)
@@ -669,9 +667,9 @@ namespace Rendario.Applications.Perseus.App
             {
                 PluginContainer.AddCurrentService(tileLayerManager);
             }
-            if (activeSets != null)
+            if (tileSetTemplateManager != null)
             {
-                PluginContainer.AddCurrentService(activeSets);
+                PluginContainer.AddCurrentService(tileSetTemplateManager);
             }
             if (holderProvider != null)
             {
@@ -708,7 +706,7 @@ namespace Rendario.Applications.Perseus.App
             {
                 foreach (var os in results)
                 {
-                    osName = ((ManagementObject)os)["Caption"].ToString();
+                    osName = os["Caption"].ToString();
                     break;
                 }
             }
@@ -777,7 +775,7 @@ namespace Rendario.Applications.Perseus.App
             DisposeIfDisposable(licenseService);
             DisposeIfDisposable(revulyticsService);
             
-            Closing?.Invoke(this, System.EventArgs.Empty);
+            Closing?.Invoke(this, EventArgs.Empty);
 
             // Plugins are closed after Closing handlers have run.
             PluginContainer?.ClosePlugins();
@@ -816,11 +814,10 @@ namespace Rendario.Applications.Perseus.App
                 {
                     foreach (var layer in previewLayerGroup.Layers)
                     {
-                        // Only PreviewLayer children are changed, and each is treated as a
-                        // LayerGroup.
+                        // Only PreviewLayer children are changed.
                         if (layer is PreviewLayer)
                         {
-                            ((LayerGroup) layer).Permissions = LayerPermission.Visible;
+                            layer.Permissions = LayerPermission.Visible;
                         }
                     }
                 }
