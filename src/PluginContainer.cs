@@ -228,15 +228,15 @@ namespace Rendario.Applications.Perseus.App
             // Order plugins by initialization dependencies
             IEnumerable<IPluginFactory> orderedPlugins = pluginList.TopologicalSort(plugin =>
             {
-                if (plugin is IPluginDependencies)
+                if (plugin is IPluginDependencies dependencies)
                 {
                     // Initialization dependencies are not checked by the loading loop, so one
                     // pointing at a plugin that is not loaded is left out of the sort.
-                    var initializationDependencies = ((IPluginDependencies)plugin).InitializationDependencies.SelectMany(guid => pluginList.Where(i => i.PluginGuid == guid));
+                    var initializationDependencies = dependencies.InitializationDependencies.SelectMany(guid => pluginList.Where(i => i.PluginGuid == guid));
                     // Both plugin and initialization dependencies become sort edges, so
                     // dependencies come before the plugins that need them. A null dependency list,
                     // accepted by the loading loop, has no edges.
-                    return (((IPluginDependencies)plugin).PluginDependencies ?? Enumerable.Empty<Guid>()).Select(guid => pluginList.Single(i => i.PluginGuid == guid)).Concat(initializationDependencies);
+                    return (dependencies.PluginDependencies ?? Enumerable.Empty<Guid>()).Select(guid => pluginList.Single(i => i.PluginGuid == guid)).Concat(initializationDependencies);
                 }
 
                 return Enumerable.Empty<IPluginFactory>();
@@ -314,14 +314,13 @@ namespace Rendario.Applications.Perseus.App
 
                 // The loader exceptions are appended because the top-level message alone does not
                 // say which types failed to load.
-                if (e is ReflectionTypeLoadException)
+                if (e is ReflectionTypeLoadException typeLoadException)
                 {
-                    ReflectionTypeLoadException e1 = e as ReflectionTypeLoadException;
                     StringBuilder sb = new StringBuilder();
-                    foreach (Exception le in e1.LoaderExceptions)
+                    foreach (Exception loaderException in typeLoadException.LoaderExceptions)
                     {
                         sb.Append("\nLoader exception: ");
-                        sb.Append(le);
+                        sb.Append(loaderException);
                     }
 
                     message += sb;
@@ -434,9 +433,9 @@ namespace Rendario.Applications.Perseus.App
             // Throws NullReferenceException if the plugin factory does not implement
             // IServiceLocator.
             IServiceLocator serviceLocator = plugin as IServiceLocator;
-            foreach (var one in serviceLocator.GetServices<T>())
+            foreach (var service in serviceLocator.GetServices<T>())
             {
-                yield return one;
+                yield return service;
             }
         }
 
@@ -478,9 +477,9 @@ namespace Rendario.Applications.Perseus.App
             // The args parameter is not passed on to the plugins.
             foreach (IPluginFactory plugin in this.Plugins.Values)
             {
-                foreach (var one in plugin.GetServices<T>())
+                foreach (var service in plugin.GetServices<T>())
                 {
-                    yield return one;
+                    yield return service;
                 }
             }
         }
