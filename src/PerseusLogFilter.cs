@@ -51,7 +51,7 @@ namespace Rendario.Applications.Perseus.App
             // extended property is exactly the string "Sal"; a missing property or null Categories
             // keeps the entry.
             if (log.ExtendedProperties.TryGetValue("originator", out object originatorValue) && log.Categories != null &&
-                log.Categories.Contains("Startup") && originatorValue is string && (string)originatorValue == "Sal")
+                log.Categories.Contains("Startup") && originatorValue is string originator && originator == "Sal")
             {
                 return false;
             }

@@ -20,9 +20,9 @@ namespace Rendario.Applications.Perseus.App
         /// The single file writer is shared by every instance of this listener, so only one project
         /// log is open at a time; opening a new project closes the previous one.
         /// </summary>
-        private static Microsoft.Practices.EnterpriseLibrary.Logging.TraceListeners.RollingFlatFileTraceListener trace;
+        private static RollingFlatFileTraceListener trace;
         private static int traceCounter;
-        private static Maps.Common.Various.RollingFlatFilePurger purger;
+        private static RollingFlatFilePurger purger;
 
         public const string ProjectPathKey = "ProjectPathKey";
         public const string EventCategory = "ProjectEvents";
@@ -180,14 +180,14 @@ namespace Rendario.Applications.Perseus.App
             props[ProjectPathKey] = projectPath;
             // Only entries in ProjectEvents with the ProjectPathKey property are treated as a
             // project start. This method supplies both.
-            LogEntry log = new LogEntry() { Severity = TraceEventType.Start, ExtendedProperties = props, Categories = { ProjectLevelTraceListener.EventCategory } };
+            LogEntry log = new LogEntry() { Severity = TraceEventType.Start, ExtendedProperties = props, Categories = { EventCategory } };
             Logger.Write(log);
         }
 
         public static void ReportProjectStop()
         {
             // No path is needed to stop, because only one project log can be open at a time.
-            LogEntry log = new LogEntry() { Severity = TraceEventType.Stop, Categories = { ProjectLevelTraceListener.EventCategory } };
+            LogEntry log = new LogEntry() { Severity = TraceEventType.Stop, Categories = { EventCategory } };
             Logger.Write(log);
         }
     }
