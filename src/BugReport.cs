@@ -72,7 +72,6 @@ namespace Rendario.Applications.Perseus.App
 
                 Directory.CreateDirectory(currentBugReportsFullDir);
 
-                string information;
                 string bugReportFileName = "BugReport.txt";
 
                 bugReportFullPath = Path.Combine(currentBugReportsFullDir, bugReportFileName);
@@ -86,9 +85,7 @@ namespace Rendario.Applications.Perseus.App
                 stringBuilder.AppendLine();
                 stringBuilder.AppendLine(string.Format("Description: {0}", description));
 
-                information = stringBuilder.ToString();
-                
-                AddInformation(information);
+                AddInformation(stringBuilder.ToString());
 
                 GetMapsInformation();
                 GetSystemInformation();
@@ -240,7 +237,7 @@ namespace Rendario.Applications.Perseus.App
 
                 if (File.Exists(compatibilityFileName))
                 {
-                    File.Copy(Path.Combine(InstallLogFolder, CompatibiltyFileName), Path.Combine(currentBugReportsFullDir, CompatibiltyFileName));
+                    File.Copy(compatibilityFileName, Path.Combine(currentBugReportsFullDir, CompatibiltyFileName));
 
                     stringBuilder.AppendLine(string.Format("\tCompatibility file: {0}", CompatibiltyFileName));
                 }
@@ -305,7 +302,7 @@ namespace Rendario.Applications.Perseus.App
 
             try
             {
-                WindowsIdentity identity = System.Security.Principal.WindowsIdentity.GetCurrent();
+                WindowsIdentity identity = WindowsIdentity.GetCurrent();
                 WindowsPrincipal principal = new WindowsPrincipal(identity);
 
                 stringBuilder.AppendLine(string.Format("\tUserName: {0}", Environment.UserName));
