@@ -16,7 +16,7 @@ namespace Rendario.Applications.Perseus.App
     public class BugReport
     {
         private const string InstallLogFolder = @"C:\Program Files\RENDARIO\Log\Installs";
-        private const string CompatibiltyFileName = "RENDARIO Maps Compatibility.xml";
+        private const string CompatibilityFileName = "RENDARIO Maps Compatibility.xml";
         
         private IPerseusApplication perseusApplication;
         private string bugReportFullPath;
@@ -233,13 +233,13 @@ namespace Rendario.Applications.Perseus.App
                     stringBuilder.AppendLine(string.Format("\tLicensing-Log file: {0}", logFile.Name));
                 }
 
-                string compatibilityFileName = Path.Combine(InstallLogFolder, CompatibiltyFileName);
+                string compatibilityFilePath = Path.Combine(InstallLogFolder, CompatibilityFileName);
 
-                if (File.Exists(compatibilityFileName))
+                if (File.Exists(compatibilityFilePath))
                 {
-                    File.Copy(compatibilityFileName, Path.Combine(currentBugReportsFullDir, CompatibiltyFileName));
+                    File.Copy(compatibilityFilePath, Path.Combine(currentBugReportsFullDir, CompatibilityFileName));
 
-                    stringBuilder.AppendLine(string.Format("\tCompatibility file: {0}", CompatibiltyFileName));
+                    stringBuilder.AppendLine(string.Format("\tCompatibility file: {0}", CompatibilityFileName));
                 }
                 else
                 {

@@ -80,7 +80,7 @@ namespace Rendario.Applications.Perseus.App
         /// Lower-case GUID strings of plugins whose absence is tolerated: service lookups for them
         /// return empty or null instead of throwing.
         /// </summary>
-        private readonly List<string> depricatedPluginGuids = new List<string> { "4563C25C-A20C-4290-A421-DDE35F58692C".ToLower() };
+        private readonly List<string> deprecatedPluginGuids = new List<string> { "4563C25C-A20C-4290-A421-DDE35F58692C".ToLower() };
         /// <summary>
         /// Weak references, so a cached tile layer manager does not keep the manager alive; keyed
         /// by tile layer Guid.
@@ -420,7 +420,7 @@ namespace Rendario.Applications.Perseus.App
             IPluginFactory plugin = GetPlugin(pluginGuid);
             if (plugin == null)
             {
-                if (depricatedPluginGuids.Contains(pluginGuid.ToString().ToLower()))
+                if (deprecatedPluginGuids.Contains(pluginGuid.ToString().ToLower()))
                 {
                     yield break;
                 }
@@ -451,7 +451,7 @@ namespace Rendario.Applications.Perseus.App
             IPluginFactory plugin = GetPlugin(pluginGuid);
             if (plugin == null)
             {
-                if (depricatedPluginGuids.Contains(pluginGuid.ToString().ToLower()))
+                if (deprecatedPluginGuids.Contains(pluginGuid.ToString().ToLower()))
                 {
                     return null;
                 }

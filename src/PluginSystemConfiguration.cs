@@ -19,7 +19,7 @@ namespace Rendario.Applications.Perseus.App
         private const string pluginFolderPathAttributeTag = "folder";
         private const string pluginNameFilterAttributeTag = "nameFilter";
         private const string pluginInterfaceVersionAttributeTag = "interfaceVersion";
-        private const string pluginConfigurationForlderTag = "pluginConfigurationFolder";
+        private const string pluginConfigurationFolderTag = "pluginConfigurationFolder";
         /// <summary>
         /// Relative to the roaming application data folder, where per-plugin XML files are looked
         /// up.
@@ -40,12 +40,12 @@ namespace Rendario.Applications.Perseus.App
             get { return (base[defaultNameFilterTag] as string).Trim(); }
         }
 
-        [ConfigurationProperty(pluginConfigurationForlderTag, DefaultValue = pluginConfigurationFolder, IsRequired = false)]
+        [ConfigurationProperty(pluginConfigurationFolderTag, DefaultValue = pluginConfigurationFolder, IsRequired = false)]
         public string PluginConfigurationFolder
         {
             get
             {
-                return base[pluginConfigurationForlderTag] as string;
+                return base[pluginConfigurationFolderTag] as string;
             }
         }
 
